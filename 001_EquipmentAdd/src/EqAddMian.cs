@@ -7,6 +7,7 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using System.Data;
 using System.Drawing;
+using Usb_Server;
 
 
 namespace EquipmentAdd
@@ -427,7 +428,7 @@ namespace EquipmentAdd
                     bool bl = SetLabelAccessD(Up, 2);
                     if (!bl)
                     {
-                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
                             OutputDebugString("下发权限失败");
                         }
@@ -438,7 +439,7 @@ namespace EquipmentAdd
                     }
                     else
                     {
-                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
                             OutputDebugString("已下发读写权限");
                         }
@@ -493,7 +494,7 @@ namespace EquipmentAdd
                                         // does not change result.
                                         if (!System.IO.File.Exists(EqAddMian.Pf_Safe_Create.Substring(0, 3) + "SafeDisk.exe"))
                                         {
-                                            if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                            if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                             {
                                                 OutputDebugString("复制SafeDisk.exe到U盘");
                                             }
@@ -507,7 +508,7 @@ namespace EquipmentAdd
                                     // 2), matching the codes 0 forbid, 1 read-only, 2 read/write.
                                     if (Cl == 0 || Cl == 4)
                                     {
-                                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                         {
                                             OutputDebugString("设置策略为0");
                                         }
@@ -515,7 +516,7 @@ namespace EquipmentAdd
                                     }
                                     else
                                     {
-                                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                         {
                                             OutputDebugString("设置策略为1");
                                         }
@@ -523,7 +524,7 @@ namespace EquipmentAdd
                                     }
                                     if (Cl == 0 || Cl == 1)
                                     {
-                                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                         {
                                             OutputDebugString("设置权限UsbSetPermission为1");
                                         }
@@ -531,7 +532,7 @@ namespace EquipmentAdd
                                     }
                                     else
                                     {
-                                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                         {
                                             OutputDebugString("设置权限UsbSetPermission为2");
                                         }
@@ -546,7 +547,7 @@ namespace EquipmentAdd
                             if (!NoCreate && Pl1 == Cl && Pl1 == 3)
                             {
                                 result = 0;
-                                if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                 {
                                     OutputDebugString("设置策略为" + Cl + "UsbSetPermission权限为0");
                                 }
@@ -579,7 +580,7 @@ namespace EquipmentAdd
                             {
                                 if (LBDis)
                                 {
-                                    if(global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                    if(global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                     {
                                         OutputDebugString("开始制作安全盘盘符"+Up.ToString()+"大小"+iRealDiskSize+"策略"+iPolicy+"权限"+iPermission);
                                     }
@@ -592,7 +593,7 @@ namespace EquipmentAdd
                             }
                             else
                             {
-                                if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                 {
                                     OutputDebugString("开始制作安全盘盘符" + Up.ToString() + "大小" + iRealDiskSize + "策略" + iPolicy + "权限" + iPermission);
                                 }
@@ -602,7 +603,7 @@ namespace EquipmentAdd
                             }
                             if (Cl == 0 || Cl == 1)
                             {
-                                if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                 {
                                     OutputDebugString("设置权限UsbSetPermission 1");
                                 }
@@ -610,7 +611,7 @@ namespace EquipmentAdd
                             }
                             else if (Cl == 4 || Cl == 5)
                             {
-                                if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                 {
                                     OutputDebugString("设置权限UsbSetPermission 2");
                                 }
@@ -618,7 +619,7 @@ namespace EquipmentAdd
                             }
                             else if (Cl == 3)
                             {
-                                if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                                if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                                 {
                                     OutputDebugString("设置权限UsbSetPermission 0");
                                 }
@@ -627,7 +628,7 @@ namespace EquipmentAdd
                         }
 
                         //设置安全盘磁盘权限
-                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
                             OutputDebugString("设置权限SetLabelAccessD " + EquipmentAdd.EqAddMian.Qx);
                         }
@@ -635,7 +636,7 @@ namespace EquipmentAdd
                         // permission and refreshes the label. An exception earlier in this block
                         // skips both.
                         SetLabelAccessD(Up, EquipmentAdd.EqAddMian.Qx);
-                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
                             OutputDebugString("刷新权限 " + Up);
                         }
@@ -643,7 +644,7 @@ namespace EquipmentAdd
                     }
                     catch (Exception esr)
                     {
-                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
                             OutputDebugString("制作安全盘出错" + esr.ToString());
                         }
@@ -656,7 +657,7 @@ namespace EquipmentAdd
             if (result == 0)
             {
                 #region 更新数据库
-                if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                 {
                     OutputDebugString("开始写入数据库数据");
                 }
@@ -798,7 +799,7 @@ namespace EquipmentAdd
                     {
                         msq.Sql_execute("insert into device_group_tbl (dgDeviceID,dgGroupID) values('" + SqlEsc(dBID1 == "" ? dBID : dBID1) + "','" + SqlEsc(FzMsg2[i][0]) + "')");
                     }
-                    if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                    if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                     {
                         OutputDebugString("写入完成");
                     }
@@ -1085,7 +1086,7 @@ namespace EquipmentAdd
                             bt_sq.Enabled = true;
                             return;
                         }
-                        if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                        if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
                             OutputDebugString(cmb_pf.Text + "下发权限2");
                         }
@@ -1093,7 +1094,7 @@ namespace EquipmentAdd
                         Wc = false;
                         if (!GetPtdx())
                         {
-                            if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                            if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                             {
                                 OutputDebugString("获取普通分区大小失败");
                             }
@@ -1144,7 +1145,7 @@ namespace EquipmentAdd
                 }
                 catch (Exception esr)
                 {
-                    if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                    if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                     {
                         OutputDebugString(esr.ToString());
                     }
@@ -1239,7 +1240,7 @@ namespace EquipmentAdd
                 }
             }
             timer2.Start();
-            if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+            if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
             {
                 OutputDebugString("开始制作安全盘");
             }
@@ -2096,7 +2097,7 @@ namespace EquipmentAdd
         {
             timer2.Stop();
             GetUsbMsg();
-            if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+            if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
             {
                 OutputDebugString("获取USB信息");
             }
@@ -2223,7 +2224,7 @@ namespace EquipmentAdd
                     Byte Pf = System.Text.Encoding.Default.GetBytes(cmb_pf.Items[i].ToString())[0];
                     SetLabelAccessD(Pf, 0);//强制服务那边尽可能将权限设置为默认值
                     FreshLabelD(Pf);
-                    if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                    if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                     {
                         OutputDebugString(Pf.ToString() + "设为拒绝并刷新权限");
                     }
@@ -2245,7 +2246,7 @@ namespace EquipmentAdd
                     Byte Pf = Convert.ToByte(TempUsbMsg[i][3]);
                     SetLabelAccessD(Pf, Convert.ToInt32(ss));//强制服务那边尽可能将权限设置为默认值
                     FreshLabelD(Pf);
-                    if (global::EquipmentAdd.Properties.Settings.Default.DebugMsg)
+                    if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                     {
                         OutputDebugString(Pf.ToString() + "设为" + ss + "并刷新权限");
                     }
@@ -2710,7 +2711,7 @@ namespace EquipmentAdd
             // 
             // label3
             // 
-            this.label3.Image = global::EquipmentAdd.Properties.Resources.fx2;
+            this.label3.Image = global::Usb_Server.Properties.Resources.fx2;
             this.label3.Location = new System.Drawing.Point(445, 47);
             this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(25, 50);
@@ -2719,7 +2720,7 @@ namespace EquipmentAdd
             // 
             // label2
             // 
-            this.label2.Image = global::EquipmentAdd.Properties.Resources.fx2;
+            this.label2.Image = global::Usb_Server.Properties.Resources.fx2;
             this.label2.Location = new System.Drawing.Point(336, 69);
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(25, 50);

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Runtime.InteropServices;
+using Usb_Server;
 
 namespace GroupMachine
 {

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace GroupMachine
+{
+    public class GroupMachineMian : Form
+    {
+        public GroupMachineMian(string[] key)
+        {
+        }
+    }
+}

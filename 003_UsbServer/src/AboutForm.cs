@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Usb_Server
+{
+    public class AboutForm : Form
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace GroupSet
+{
+    public class GroupSetMian : Form
+    {
+        public GroupSetMian(string[] key)
+        {
+        }
+    }
+}

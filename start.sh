@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# The start command: runs the console with its INI and the drive list in run/, the
+# native stand-ins beside the exe, and MariaDB started; under Xvfb when there is no display.
+set -e
+cd "$(dirname "$0")"
+bash stubs/mariadb.sh
+exe=$PWD/003_UsbServer/bin/Debug/net48
+[ -f "$exe/Usb_Server.exe" ] || dotnet build 003_UsbServer -nologo -v q
+bash stubs/build.sh "$exe"
+mkdir -p run
+cp stubs/ServerConfig.ini 'run/\ServerConfig.ini'
+cd run
+if [ -n "${DISPLAY:-}" ]; then
+    mono "$exe/Usb_Server.exe"
+else
+    xvfb-run -a mono "$exe/Usb_Server.exe"
+fi
