@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# The start command: runs the console with its INI and the drive list in run/, the
+# The start command: runs the console with its INI and a copy of stubs/drives.txt in run/, the
 # native stand-ins beside the exe, and MariaDB started; under Xvfb when there is no display.
 set -e
 cd "$(dirname "$0")"
@@ -9,6 +9,8 @@ exe=$PWD/003_UsbServer/bin/Debug/net48
 bash stubs/build.sh "$exe"
 mkdir -p run
 cp stubs/ServerConfig.ini 'run/\ServerConfig.ini'
+[ -f run/drives.txt ] || cp stubs/drives.txt run/drives.txt
+export USB_DRIVES_FILE=$PWD/run/drives.txt
 cd run
 if [ -n "${DISPLAY:-}" ]; then
     mono "$exe/Usb_Server.exe"

@@ -5,6 +5,6 @@ set -e
 out=${1:?usage: stubs/build.sh OUTPUT_DIR}
 mkdir -p "$out"
 gcc -shared -fPIC -O2 -o "$out/libwinstubs.so" "$(dirname "$0")/winstubs.c" -ldl
-for dll in DcUsbEncodex1 dcTrial user32; do
+for dll in DcUsbEncodex1 dcTrial user32 Kernel32 IUsbOpt damtdisk CreateSafeDiskProcess; do
     ln -sf libwinstubs.so "$out/lib$dll.so"
 done

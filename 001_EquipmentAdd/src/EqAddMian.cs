@@ -17,15 +17,11 @@ namespace EquipmentAdd
         // 为属性添加使用DllImport导入的动态库中的非托管函数        
         // 载入非托管DLL        
         [DllImport("Kernel32", EntryPoint = "GetProcAddress")]
-        public extern static int GetProcAddress(int handle, String funcname);
-        /// <summary>
-        /// Module handles and function addresses are held as Int32 in these declarations, so this
-        /// path needs a 32-bit process.
-        /// </summary>
+        public extern static IntPtr GetProcAddress(IntPtr handle, String funcname);
         [DllImport("Kernel32", EntryPoint = "LoadLibrary")]
-        public extern static int LoadLibrary(String funcname);
+        public extern static IntPtr LoadLibrary(String funcname);
         [DllImport("Kernel32", EntryPoint = "FreeLibrary")]
-        public extern static int FreeLibrary(int handle);
+        public extern static int FreeLibrary(IntPtr handle);
         //结束
         //判断设备是否可用        
         [DllImport("darcrd.dll", EntryPoint = "IsUValid")]
@@ -130,7 +126,7 @@ namespace EquipmentAdd
         private List<string[]> TempUsbMsg = new List<string[]>();
         private List<string> UsbMess = new List<string>();//USB盘属性信息
         Mysql msq = new Mysql();
-        private static int hurs = 0;//库句柄
+        private static IntPtr hurs = IntPtr.Zero;//库句柄
 
         /// <summary>
         /// Normal-area size in MB as text, parsed from lb_wb_ptqbfb by GetPtdx.
@@ -241,6 +237,7 @@ namespace EquipmentAdd
             // A drive letter is taken as the first byte of each drive text in the default ANSI
             // encoding.
             GetPf.GetUsbName();
+            TempUsbMsg.Clear();
             foreach (string j in GetPf.Pf.ToArray())
             {
                 GUsbMess(System.Text.Encoding.Default.GetBytes(j)[0]);
@@ -273,8 +270,8 @@ namespace EquipmentAdd
             {
                 // Read/write is granted so size and serial can be read, then Qx is applied again.
                 SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2);
-                UsbDx = GetURealSizeD(System.Text.Encoding.Default.GetBytes(GetPf.Pf[k])[0]) / 1024 / 1024;
-                DisUsbMess(System.Text.Encoding.Default.GetBytes(GetPf.Pf[k])[0]);
+                UsbDx = GetURealSizeD(Convert.ToByte(TempUsbMsg[k][3])) / 1024 / 1024;
+                DisUsbMess(Convert.ToByte(TempUsbMsg[k][3]));
                 SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], EquipmentAdd.EqAddMian.Qx);//设置权限
                 double bd = (double)2000 / UsbDx;
 
@@ -310,17 +307,17 @@ namespace EquipmentAdd
         }
 
         //获取目标函数的委托类的接口
-        private static System.Delegate GetAddress(Int32 dllModule, String functionname, System.Type t)
+        private static System.Delegate GetAddress(IntPtr dllModule, String functionname, System.Type t)
         {
             //获取一个与非托管DLL中的指定函数关联的指向该函数首地址的指针            
-            int ProcAddress = GetProcAddress(dllModule, functionname);
+            IntPtr ProcAddress = GetProcAddress(dllModule, functionname);
             //如果函数为空则返回空            
-            if (ProcAddress == 0)
+            if (ProcAddress == IntPtr.Zero)
             {
                 return null;
             }
             //把获得的函数地址指针封装成与委托类同类型的委托，返回该接口            
-            return Marshal.GetDelegateForFunctionPointer(new IntPtr(ProcAddress), t);
+            return Marshal.GetDelegateForFunctionPointer(ProcAddress, t);
         }
 
         //将获取到的盘符添加到盘符列表
@@ -373,15 +370,9 @@ namespace EquipmentAdd
             else
                 EqAddMian.Qx = 2;
 
-            if (panel7.Enabled && rb_wb_yjl.Checked)
-                EqAddMian.Cl = 0;
-            else if (panel7.Enabled && rb_wb_wjl.Checked)
-                EqAddMian.Cl = 1;
-            else if (panel6.Enabled && rb_wb_waqq.Checked)
-                EqAddMian.Cl = 2;
-            else
-                EqAddMian.Cl = 3;
-
+            // Cl was taken by bt_sq_Click before the Loading dialog opened. This runs while the
+            // dialog is up, and under Mono a modal dialog disables the page, so panel6.Enabled
+            // and panel7.Enabled would read false here.
             // Read/write secure-area access turns 0 into 4 and 1 into 5; read-only leaves them as
             // they are.
             if (EqAddMian.Cl == 0 && rb_wb_zd.Checked)
@@ -1688,6 +1679,7 @@ namespace EquipmentAdd
                             else
                             {
                                 GetPf.GetUsbName();
+                                TempUsbMsg.Clear();
                                 foreach (string j in GetPf.Pf.ToArray())
                                 {
                                     GUsbMess(System.Text.Encoding.Default.GetBytes(j)[0]);
@@ -1713,8 +1705,8 @@ namespace EquipmentAdd
                                     try
                                     {
                                         SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2);
-                                        UsbDx = GetURealSizeD(System.Text.Encoding.Default.GetBytes(GetPf.Pf[k])[0]) / 1024 / 1024;
-                                        DisUsbMess(System.Text.Encoding.Default.GetBytes(GetPf.Pf[k])[0]);
+                                        UsbDx = GetURealSizeD(Convert.ToByte(TempUsbMsg[k][3])) / 1024 / 1024;
+                                        DisUsbMess(Convert.ToByte(TempUsbMsg[k][3]));
                                         SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], EquipmentAdd.EqAddMian.Qx);//设置权限
                                         double bd = (double)2000 / UsbDx;
                                         if (UsbDx < 2000)
@@ -2196,6 +2188,7 @@ namespace EquipmentAdd
         /// </summary>
         private void EqAddMian_FormClosing(object sender, FormClosingEventArgs e)
         {
+            TempUsbMsg.Clear();
             foreach (string j in GetPf.Pf.ToArray())
             {
                 GUsbMess(System.Text.Encoding.Default.GetBytes(j)[0]);
@@ -2221,7 +2214,7 @@ namespace EquipmentAdd
             {
                 try
                 {
-                    Byte Pf = System.Text.Encoding.Default.GetBytes(cmb_pf.Items[i].ToString())[0];
+                    Byte Pf = Convert.ToByte(TempUsbMsg[i][3]);
                     SetLabelAccessD(Pf, 0);//强制服务那边尽可能将权限设置为默认值
                     FreshLabelD(Pf);
                     if (global::Usb_Server.Properties.Settings.Default.DebugMsg)

@@ -117,10 +117,60 @@ namespace Usb_Server.Tests
             Call(form, handler, null, EventArgs.Empty);
         }
 
-        /// <summary>Runs a test with the trial setting off in memory, as tries of the console do.</summary>
-        public static void TrialOff()
+        /// <summary>Starts the console behind the trial check, with the trial setting off in memory.</summary>
+        public static UsbServer Console()
         {
             Properties.Settings.Default["On_trial"] = false;
+            UsbServer console = new UsbServer();
+            Properties.Settings.Default["On_trial"] = true;
+            console.Show();
+            Pump(800);
+            return console;
+        }
+
+        /// <summary>The page the console hosts now.</summary>
+        public static Form Page(UsbServer console)
+        {
+            return (Form)Get<Panel>(console, "pal_mian").Controls[0];
+        }
+
+        public static T Control<T>(object form, string name) where T : Control
+        {
+            return Get<T>(form, name);
+        }
+    }
+
+    /// <summary>The stand-in drives: a file of the test's own, named by USB_DRIVES_FILE.</summary>
+    public static class Drives
+    {
+        public static void Attach(params string[] lines)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "drives-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(path, lines);
+            Environment.SetEnvironmentVariable("USB_DRIVES_FILE", path);
+        }
+
+        /// <summary>letter|kind|vendor|product|serial|realMB|volumeMB|policy|permission|access</summary>
+        public static string[] Of(char letter)
+        {
+            foreach (string line in File.ReadAllLines(Environment.GetEnvironmentVariable("USB_DRIVES_FILE")))
+                if (line.StartsWith(letter + "|")) return line.Split('|');
+            return null;
+        }
+
+        /// <summary>Changes one field of a drive's line, as the device would.</summary>
+        public static void Set(char letter, int index, string value)
+        {
+            string path = Environment.GetEnvironmentVariable("USB_DRIVES_FILE");
+            string[] lines = File.ReadAllLines(path);
+            for (int i = 0; i < lines.Length; i++)
+            {
+                if (!lines[i].StartsWith(letter + "|")) continue;
+                string[] fields = lines[i].Split('|');
+                fields[index] = value;
+                lines[i] = string.Join("|", fields);
+            }
+            File.WriteAllLines(path, lines);
         }
     }
 
