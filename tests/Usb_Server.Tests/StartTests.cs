@@ -19,6 +19,7 @@ namespace Usb_Server.Tests
         {
             Db.Exec("insert into machine_tbl (mName,mGmID) values ('pc1',1),('pc2',1),('pc3',2),('pc4',0)");
             UsbServer.SetTrialClientsD(2);
+            Properties.Settings.Default["On_trial"] = true;  // as shipped
             var messages = Ui.Answer();
 
             // as Main does: the constructor closes the form when the trial check refuses

@@ -122,7 +122,6 @@ namespace Usb_Server.Tests
         {
             Properties.Settings.Default["On_trial"] = false;
             UsbServer console = new UsbServer();
-            Properties.Settings.Default["On_trial"] = true;
             console.Show();
             Pump(800);
             return console;
