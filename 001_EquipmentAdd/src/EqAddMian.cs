@@ -284,7 +284,7 @@ namespace EquipmentAdd
             {
                 if (UsbMsg_Own[0] == TempUsbMsg[i][0] && UsbMsg_Own[1] == TempUsbMsg[i][1] && UsbMsg_Own[2] == TempUsbMsg[i][2])
                 {
-                    cmb_pf.SelectedIndex = i;
+                    cmb_pf.SelectedIndex = GetPf.Pf.FindIndex(p => System.Text.Encoding.Default.GetBytes(p)[0].ToString() == TempUsbMsg[i][3]);
                     break;
                 }
             }
@@ -2178,7 +2178,13 @@ namespace EquipmentAdd
 
         private void EqAddMian_Load(object sender, EventArgs e)
         {
-
+            // Under Mono the splitter panels have no width until the page is shown, so the
+            // constructor's load of the chosen drive stops at the first SplitterMoved; it runs
+            // again here (in edit mode only for the edited drive, when it is attached).
+            if (!Bctype || Pd)
+            {
+                cmb_pf_SelectedIndexChanged(null, null);
+            }
         }
 
         /// <summary>
