@@ -1237,7 +1237,16 @@ namespace Usb_Server
                 }
                 else
                 {
-                    Process.Start(Application.StartupPath + @"/Help/Help.html");
+                    // Mono 6 no longer hands a document to the desktop's opener, so outside Windows
+                    // the opener is named.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    {
+                        Process.Start("xdg-open", "\"" + Application.StartupPath + "/Help/Help.html\"");
+                    }
+                    else
+                    {
+                        Process.Start(Application.StartupPath + @"/Help/Help.html");
+                    }
                 }
             }
             catch

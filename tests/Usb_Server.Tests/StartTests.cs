@@ -30,6 +30,9 @@ namespace Usb_Server.Tests
             Assert.AreEqual(2, Properties.Settings.Default.Trial_Nums);
             Assert.AreEqual("2", Db.Value("select count(*) from machine_tbl where mGmID<>0"));
             Assert.AreEqual("0", Db.Value("select mGmID from machine_tbl where mName='pc3'"));
+            // Main ends here; in this process the closed form's timers would go on polling
+            foreach (string timer in new[] { "timer1", "timer3", "timer6", "timer7" })
+                Ui.Get<System.Windows.Forms.Timer>(form, timer).Stop();
         }
 
         [Test]
