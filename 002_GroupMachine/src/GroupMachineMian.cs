@@ -113,14 +113,15 @@ namespace GroupMachine
                 MessageBox.Show("请选择机器分组!", "提示!");
                 return;
             }
-            if (global::Usb_Server.Properties.Settings.Default.On_trial)
+            global::Usb_Server.Properties.Settings settings = global::Usb_Server.Properties.Settings.Default;
+            if (settings.On_trial)
             {
                 //试用版: 未分组的机器只在已分组机器数小于试用客户端数时才能加入
                 string grouped;
                 msq.Sql_str(out grouped, "select count(mID) from machine_tbl where mGmID<>0");
-                if (jq[1] == "0" && Convert.ToInt32(grouped) >= global::Usb_Server.Properties.Settings.Default.Trial_Nums)
+                if (jq[1] == "0" && Convert.ToInt32(grouped) >= settings.Trial_Nums)
                 {
-                    MessageBox.Show("试用版最多只能为" + global::Usb_Server.Properties.Settings.Default.Trial_Nums + "台机器分组!", "提示!");
+                    MessageBox.Show("试用版最多只能为" + settings.Trial_Nums + "台机器分组!", "提示!");
                     return;
                 }
             }

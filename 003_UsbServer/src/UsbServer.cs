@@ -1237,15 +1237,16 @@ namespace Usb_Server
                 }
                 else
                 {
+                    string help = Application.StartupPath + @"/Help/Help.html";
                     // Mono 6 no longer hands a document to the desktop's opener, so outside Windows
                     // the opener is named.
                     if (Environment.OSVersion.Platform == PlatformID.Unix)
                     {
-                        Process.Start("xdg-open", "\"" + Application.StartupPath + "/Help/Help.html\"");
+                        Process.Start("xdg-open", "\"" + help + "\"");
                     }
                     else
                     {
-                        Process.Start(Application.StartupPath + @"/Help/Help.html");
+                        Process.Start(help);
                     }
                 }
             }
