@@ -1558,6 +1558,7 @@ namespace EquipmentAdd
                     string[] dUB = new string[6];
                     msq.Sql_strs(out dUB, "select dVid,dPid,dSerial,dID,dPerm,dRealParSize from device_tbl where (dVid='" + SqlEsc(lb_csdh.Text.Trim()) + "') and (dPid='" + SqlEsc(lb_cpdh.Text.Trim()) + "') and (dSerial='" + SqlEsc(lb_xlh.Text.Trim()) + "')");
                     // dUB[4] is dPerm; a non-empty value means the device is registered.
+                    label6.Visible = false;
                     if (dUB[4] != "")    //如果数据库中存在该USB盘信息，则将该USB盘的属性信息填写到相关控件
                     {
                         cb_nb_qx.Checked = false;

@@ -202,5 +202,32 @@ namespace Usb_Server.Tests
             Assert.AreEqual("0", Drives.Of('G')[9], "expired: forbidden");
             Assert.AreEqual("2", Drives.Of('D')[9], "no serial: left alone");
         }
+
+        const string G = "G|removable|SanDisk|Cruzer|4C530001|15200|2999|1|1|1";
+        const string H = "H|fixed|Seagate|Expansion|NA8X1234|30000|30000|-1|-1|0";
+
+        /// <summary>G registered read-only with a secure area, owned by 孙七, for 三楼 and 五楼; H unregistered.</summary>
+        static void AttachRegisteredGAndH()
+        {
+            Db.Exec("insert into group_person_tbl (gpName) values ('市场部')");
+            Db.Exec("insert into person_tbl (pName,pGpID) values ('孙七',2)");
+            Db.Exec("insert into group_machine_tbl (gmName) values ('三楼'),('四楼'),('五楼')");
+            Db.Exec("insert into device_tbl (dVid,dPid,dSerial,dRealParSize,dSizeFormat,dPerm,dPolicy,dTime) values ('SanDisk','Cruzer','4C530001','3000','2999',1,1,null)");
+            Db.Exec("insert into device_person_tbl (dpDeviceID,dpPersonID) values (1,2)");
+            Db.Exec("insert into device_group_tbl (dgDeviceID,dgGroupID) values (1,3),(1,5)");
+            Drives.Attach(G, H);
+        }
+
+        [Test]
+        public void ChoosingUnregisteredDrive_AfterRegisteredOne_ShowsItUnregistered()
+        {
+            AttachRegisteredGAndH();
+            console = Ui.Console();
+            Form page = Ui.Page(console);
+            Assert.True(Ui.Control<Label>(page, "label6").Visible);
+
+            Ui.Control<ComboBox>(page, "cmb_pf").SelectedIndex = 1;
+            Assert.False(Ui.Control<Label>(page, "label6").Visible);
+        }
     }
 }
