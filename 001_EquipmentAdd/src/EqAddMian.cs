@@ -218,6 +218,7 @@ namespace EquipmentAdd
                 }
                 for (int i = 0; i < clb_nb_bm.Items.Count; i++)
                 {
+                    clb_nb_bm.SetItemChecked(i, false);
                     for (int j = 0; j < dss.Tables[0].Rows.Count; j++)
                     {
                         
@@ -935,6 +936,12 @@ namespace EquipmentAdd
                 return;
             }
 
+            // Under Mono a splitter panel reads zero width while the bar is hidden (Windows keeps
+            // its width), so there is nothing to measure: the labels and PtqUsbDx stay as they are.
+            if (splitContainer1.Panel1.Width + splitContainer1.Panel2.Width == 0)
+            {
+                return;
+            }
             // Shares of the bar width: Panel1 96 and Panel2 224 give 30% and 70%, so on a 1000MB
             // drive PtqUsbDx becomes 300.
             double pt = ((double)splitContainer1.Panel1.Width / (double)(splitContainer1.Panel1.Width + splitContainer1.Panel2.Width)) * 100;
@@ -2180,8 +2187,8 @@ namespace EquipmentAdd
         private void EqAddMian_Load(object sender, EventArgs e)
         {
             // Under Mono the splitter panels have no width until the page is shown, so the
-            // constructor's load of the chosen drive stops at the first SplitterMoved; it runs
-            // again here (in edit mode only for the edited drive, when it is attached).
+            // constructor's load of the chosen drive cannot place the split; it runs again here
+            // (in edit mode only for the edited drive, when it is attached).
             if (!Bctype || Pd)
             {
                 cmb_pf_SelectedIndexChanged(null, null);

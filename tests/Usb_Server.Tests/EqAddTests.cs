@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using NUnit.Framework;
 using EquipmentAdd;
@@ -216,6 +217,37 @@ namespace Usb_Server.Tests
             Db.Exec("insert into device_person_tbl (dpDeviceID,dpPersonID) values (1,2)");
             Db.Exec("insert into device_group_tbl (dgDeviceID,dgGroupID) values (1,3),(1,5)");
             Drives.Attach(G, H);
+        }
+
+        static void AssertShowsG(Form page)
+        {
+            Assert.True(Ui.Control<Label>(page, "label6").Visible, "registered");
+            Assert.True(Ui.Control<RadioButton>(page, "rb_nb_zd").Checked, "只读");
+            Assert.AreEqual("孙七", Ui.Control<ComboBox>(page, "cmb_nb_ssr").Text);
+            CollectionAssert.AreEqual(new[] { "三楼", "五楼" }, Ui.Control<CheckedListBox>(page, "clb_nb_bm").CheckedItems.Cast<string>());
+            Assert.True(Ui.Control<CheckBox>(page, "checkBox2").Checked, "划分安全区");
+            Assert.AreEqual("3000", Ui.Control<TextBox>(page, "textBox1").Text);
+        }
+
+        [Test]
+        public void ChoosingRegisteredDrive_AfterSecureAreaHidden_LoadsAndKeepsItsSettings()
+        {
+            AttachRegisteredGAndH();
+            console = Ui.Console();
+            Form page = Ui.Page(console);
+            ComboBox drivesBox = Ui.Control<ComboBox>(page, "cmb_pf");
+            AssertShowsG(page);
+
+            drivesBox.SelectedIndex = 1;
+            Ui.Control<CheckBox>(page, "checkBox2").Checked = false;
+            Ui.Call(page, "checkBox2_MouseUp", null, null);
+            drivesBox.SelectedIndex = 0;
+            AssertShowsG(page);
+
+            Authorise(page, "授权成功!");
+            Assert.That(Ui.Messages, Has.None.Contains("格式化"));
+            Assert.AreEqual("1,1,1,3000", Db.Value("select concat_ws(',',dPerm,dPolicy,dTime is null,dRealParSize) from device_tbl"));
+            Assert.AreEqual("2999", Drives.Of('G')[6], "partition kept");
         }
 
         [Test]
