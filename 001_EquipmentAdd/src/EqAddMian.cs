@@ -1549,6 +1549,13 @@ namespace EquipmentAdd
                 DisUsbMess(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0]);
                 // Default split: 10% of the bar under 2000MB; otherwise 2000/UsbDx × 0.3 of it,
                 // which is about 600MB on any drive, e.g. 7.5% of an 8000MB drive.
+                // Under Mono a hidden bar measures 0 wide (Windows keeps its width), so a bar hidden
+                // on the shown page is shown while the split is placed and measured.
+                bool yc = gb_wbsyqx.Visible && !panel5.Visible;
+                if (yc)
+                {
+                    panel5.Visible = true;
+                }
                 double bd123 = (double)2000 / UsbDx;
                 if (UsbDx < 2000)
                 {
@@ -1558,6 +1565,10 @@ namespace EquipmentAdd
                 {
                     splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.4);
                     splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.3);
+                }
+                if (yc)
+                {
+                    panel5.Visible = false;
                 }
                 if (cmb_pf.Text != "")
                 {

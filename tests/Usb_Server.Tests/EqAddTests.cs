@@ -261,5 +261,33 @@ namespace Usb_Server.Tests
             Ui.Control<ComboBox>(page, "cmb_pf").SelectedIndex = 1;
             Assert.False(Ui.Control<Label>(page, "label6").Visible);
         }
+
+        [Test]
+        public void ChoosingDrive_WhileSecureAreaHidden_GetsItsOwnSplitWhenShown()
+        {
+            Db.Exec("insert into group_person_tbl (gpName) values ('市场部')");
+            Db.Exec("insert into person_tbl (pName,pGpID) values ('孙七',2)");
+            Db.Exec("insert into device_tbl (dVid,dPid,dSerial,dRealParSize,dSizeFormat,dPerm,dPolicy,dTime) values ('SanDisk','Cruzer','4C530001','15200','15200',1,2,null)");
+            Db.Exec("insert into device_person_tbl (dpDeviceID,dpPersonID) values (1,2)");
+            Db.Exec("insert into device_group_tbl (dgDeviceID,dgGroupID) values (1,1)");
+            Drives.Attach("G|removable|SanDisk|Cruzer|4C530001|15200|15200|2|1|1", "J|removable|Kingston|DataTraveler|0019E06B4A2F|3900|3900|-1|-1|0");
+            console = Ui.Console();
+            Form page = Ui.Page(console);
+            CheckBox secureArea = Ui.Control<CheckBox>(page, "checkBox2");
+            Assert.False(secureArea.Checked, "G's policy 2 hides the bar");
+
+            Ui.Control<ComboBox>(page, "cmb_pf").SelectedIndex = 1;
+            secureArea.Checked = true;
+            Ui.Call(page, "checkBox2_MouseUp", null, null);
+
+            // J's own default split, as when it is chosen with the bar shown
+            Assert.AreEqual("601", Ui.Control<TextBox>(page, "textBox1").Text);
+            Assert.AreEqual("普通区15.41% (601MB)", Ui.Control<Label>(page, "lb_wb_ptqbfb").Text);
+            Assert.AreEqual("安全区84.59% (3299MB)", Ui.Control<Label>(page, "lb_wb_aqqbfb").Text);
+            Assert.AreEqual(601, Ui.Get<int>(page, "PtqUsbDx"));
+            Authorise(page, "授权成功!");
+            Assert.AreEqual("601,601", Db.Value("select concat_ws(',',dRealParSize,dSizeFormat) from device_tbl where dSerial='0019E06B4A2F'"));
+            Assert.AreEqual("601", Drives.Of('J')[6]);
+        }
     }
 }
