@@ -1680,8 +1680,14 @@ namespace EquipmentAdd
 
                         #region 设置普通区大小
 
+                        // As for the default split: the saved policy may just have hidden the bar.
+                        yc = gb_wbsyqx.Visible && !panel5.Visible;
                         try
                         {
+                            if (yc)
+                            {
+                                panel5.Visible = true;
+                            }
                             SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2);//设置权限
                             //获取盘符所在磁盘大小
                             Int64 Dx__U1 = UsbSafePd.GetUsbDx(cmb_pf.Text.Substring(0, 3));
@@ -1743,6 +1749,13 @@ namespace EquipmentAdd
                             }
                         }
                         catch { }
+                        finally
+                        {
+                            if (yc)
+                            {
+                                panel5.Visible = false;
+                            }
+                        }
                         #endregion
                     }
                 }

@@ -289,5 +289,34 @@ namespace Usb_Server.Tests
             Assert.AreEqual("601,601", Db.Value("select concat_ws(',',dRealParSize,dSizeFormat) from device_tbl where dSerial='0019E06B4A2F'"));
             Assert.AreEqual("601", Drives.Of('J')[6]);
         }
+
+        [Test]
+        public void ChoosingPartitionedDrive_WhoseSavedPolicyHidesSecureArea_PlacesItsSavedSplit()
+        {
+            Db.Exec("insert into group_person_tbl (gpName) values ('市场部')");
+            Db.Exec("insert into person_tbl (pName,pGpID) values ('孙七',2),('赵六',2)");
+            Db.Exec("insert into group_machine_tbl (gmName) values ('三楼'),('四楼')");
+            Db.Exec("insert into device_tbl (dVid,dPid,dSerial,dRealParSize,dSizeFormat,dPerm,dPolicy,dTime) values ('SanDisk','Cruzer','4C530001','601','601',1,1,null),('Kingston','DataTraveler','0019E06B4A2F','3000','3000',1,3,null)");
+            Db.Exec("insert into device_person_tbl (dpDeviceID,dpPersonID) values (1,2),(2,3)");
+            Db.Exec("insert into device_group_tbl (dgDeviceID,dgGroupID) values (1,3),(2,4)");
+            Drives.Attach("G|removable|SanDisk|Cruzer|4C530001|15200|15200|1|1|1", "K|removable|Kingston|DataTraveler|0019E06B4A2F|8000|3000|3|1|1");
+            console = Ui.Console();
+            Form page = Ui.Page(console);
+
+            Ui.Control<ComboBox>(page, "cmb_pf").SelectedIndex = 1;
+            Assert.False(Ui.Control<CheckBox>(page, "checkBox1").Checked, "K's policy 3 hides the bar");
+            Ui.Control<CheckBox>(page, "checkBox1").Checked = true;
+            Ui.Call(page, "checkBox1_MouseUp", null, null);
+            Ui.Control<CheckBox>(page, "checkBox2").Checked = true;
+            Ui.Call(page, "checkBox2_MouseUp", null, null);
+
+            // the bar's own measure of 3000MB, as when K's saved policy leaves the bar shown
+            Assert.AreEqual("3000", Ui.Control<TextBox>(page, "textBox1").Text);
+            Assert.AreEqual(139, Ui.Control<SplitContainer>(page, "splitContainer1").SplitterDistance);
+            Assert.AreEqual(3005, Ui.Get<int>(page, "PtqUsbDx"));
+            Authorise(page, "授权成功!");
+            Assert.AreEqual("3000,3005", Db.Value("select concat_ws(',',dRealParSize,dSizeFormat) from device_tbl where dSerial='0019E06B4A2F'"));
+            Assert.AreEqual("3005", Drives.Of('K')[6]);
+        }
     }
 }
