@@ -270,10 +270,10 @@ namespace EquipmentAdd
             try
             {
                 // Read/write is granted so size and serial can be read, then Qx is applied again.
-                SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2);
+                SetLabelAccessD(Convert.ToByte(TempUsbMsg[k][3]), 2);
                 UsbDx = GetURealSizeD(Convert.ToByte(TempUsbMsg[k][3])) / 1024 / 1024;
                 DisUsbMess(Convert.ToByte(TempUsbMsg[k][3]));
-                SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], EquipmentAdd.EqAddMian.Qx);//设置权限
+                SetLabelAccessD(Convert.ToByte(TempUsbMsg[k][3]), EquipmentAdd.EqAddMian.Qx);//设置权限
                 double bd = (double)2000 / UsbDx;
 
                 string tempDx = "";
@@ -1248,6 +1248,7 @@ namespace EquipmentAdd
             EquipmentAdd.Loading.Chancged = true;
             Loading lodil = new Loading();
             lodil.ShowDialog();
+            lodil.Dispose();
         }
 
         private void bt_cz_Click(object sender, EventArgs e)
@@ -2387,10 +2388,12 @@ namespace EquipmentAdd
                 int Dx1 = Convert.ToInt32(str_ptdx);
                 int Dx2 = Convert.ToInt32(str_pfqv);
                 // If the secure area is under 200MB, the bar is reset to 2000/total × 0.7 of its
-                // width, a normal area of about 1400MB. Policies 2 and 3 skip this.
+                // width, a normal area of about 1400MB. On a drive under 1800MB the first placement
+                // (× 0.8) would leave under 200MB, so 100 takes the place of 2000 (about 70MB), as
+                // SrDx falls back to 100. Policies 2 and 3 skip this.
                 if (Dx1 < 200)
                 {
-                    double bd123 = 2000 / (double)Dx2;
+                    double bd123 = (Dx2 < 1800 ? 100 : 2000) / (double)Dx2;
                     splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.8);
                     splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.7);
                     if (Cl == 2 || Cl == 3)
