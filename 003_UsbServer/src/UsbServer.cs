@@ -802,6 +802,7 @@ namespace Usb_Server
                 if (key != null)
                 {
                     string command = (string) key.GetValue("");
+                    key.Close();
                     // The registered command normally starts with the quoted browser path, for
                     // example "\"C:\\x\\browser.exe\" \"%1\"". Element 1 of a split on '"' is the
                     // path between the first two quotes.
@@ -1891,8 +1892,8 @@ namespace Usb_Server
         {
             if (qhMsg)
             {
-                this.Qh();
                 qhMsg = false;
+                this.Qh();
             }
         }
 
