@@ -4,8 +4,8 @@
 set -e
 cd "$(dirname "$0")"
 bash stubs/mariadb.sh
-exe=$PWD/003_UsbServer/bin/Debug/net48
-[ -f "$exe/Usb_Server.exe" ] || dotnet build 003_UsbServer -nologo -v q
+exe=$PWD/Usb_Server/bin/Debug/net48
+[ -f "$exe/Usb_Server.exe" ] || dotnet build Usb_Server -nologo -v q
 bash stubs/build.sh "$exe"
 mkdir -p run
 cp stubs/ServerConfig.ini 'run/\ServerConfig.ini'

@@ -10,7 +10,7 @@ if ! dpkg -s $packages >/dev/null 2>&1; then
 fi
 bash stubs/mariadb.sh
 dotnet build tests/Usb_Server.Tests -nologo -v q
-bash stubs/build.sh 003_UsbServer/bin/Debug/net48
+bash stubs/build.sh Usb_Server/bin/Debug/net48
 bash stubs/build.sh tests/Usb_Server.Tests/bin/Debug/net48
 xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe \
     tests/Usb_Server.Tests/bin/Debug/net48/Usb_Server.Tests.dll --noresult --workers=0
