@@ -1429,10 +1429,9 @@ namespace Usb_Server
             if (this.WindowState == FormWindowState.Normal)
             {
                 ReleaseCapture();
-                // 0x112 is WM_SYSCOMMAND, and 0xf012 is SC_MOVE (0xf010) + HTCAPTION (2). After
-                // ReleaseCapture, this makes Windows drag the form as if its caption had been
-                // grabbed.
-                SendMessage(base.Handle, 0x112, 0xf012, 0);
+                // After ReleaseCapture, SC_MOVE + HTCAPTION makes Windows drag the form as if its
+                // caption had been grabbed.
+                SendMessage(base.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
                 InvalidateRect(IntPtr.Zero, IntPtr.Zero, true);
             }
         }
