@@ -58,9 +58,8 @@ namespace Usb_Server
         private Timer timer5;
         private Timer timer6;
         private Timer timer7;
-        public static string[] UsbSetTing = new string[4];
+        public static string[] UsbSetting = new string[4];
         private Thread GetXg = new Thread(new ThreadStart(UsbServer.SetUsbMsg));
-        private Thread thSunState;
         private ToolTip toolTip1;
 
         public UsbServer()
@@ -923,14 +922,14 @@ namespace Usb_Server
         /// 0 register, 1 registered devices, 2 user groups, 3 machine groups, 4 log. Other values
         /// leave all of them normal.
         /// </summary>
-        private void SetBlackImg(int indexOfContrl)
+        private void SetBackImg(int indexOfControl)
         {
             this.sbdj_pl.BackgroundImage = Properties.Resources.mian_mid_lbbc_03;
             this.sbxx_pl.BackgroundImage = Properties.Resources.mian_mid_lbbc_03;
             this.rywh_pl.BackgroundImage = Properties.Resources.mian_mid_lbbc_03;
             this.zdwh_pl.BackgroundImage = Properties.Resources.mian_mid_lbbc_03;
             this.rzjl_pl.BackgroundImage = Properties.Resources.mian_mid_lbbc_03;
-            switch (indexOfContrl)
+            switch (indexOfControl)
             {
                 case 0:
                     this.sbdj_pl.BackgroundImage = Properties.Resources.mid2;
@@ -978,7 +977,7 @@ namespace Usb_Server
                     // The flag is cleared before the copy, so each publish from EqMessMian is
                     // handled once.
                     EquipmentMess.EqMessMian.Xg = false;
-                    UsbSetTing = EquipmentMess.EqMessMian.UsbMessCross;
+                    UsbSetting = EquipmentMess.EqMessMian.UsbMessCross;
                     qhMsg = true;
                 }
             }
@@ -991,15 +990,15 @@ namespace Usb_Server
         /// </summary>
         public void Qh()
         {
-            this.SetBlackImg(0);
+            this.SetBackImg(0);
             if (this.sAllPage != null)
             {
                 this.sAllPage.Dispose();
-                this.sAllPage = new EquipmentAdd.EqAddMian(UsbSetTing);
+                this.sAllPage = new EquipmentAdd.EqAddMian(UsbSetting);
             }
             else
             {
-                this.sAllPage = new EquipmentAdd.EqAddMian(UsbSetTing);
+                this.sAllPage = new EquipmentAdd.EqAddMian(UsbSetting);
             }
             if (EquipmentAdd.EqAddMian.UsbXl == 0)
             {
@@ -1669,7 +1668,7 @@ namespace Usb_Server
 
         private void rywh_pl_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(2);
+            this.SetBackImg(2);
             if (this.sAllPageGs != null)
             {
                 this.sAllPageGs.Dispose();
@@ -1689,7 +1688,7 @@ namespace Usb_Server
 
         private void rywh_lb_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(2);
+            this.SetBackImg(2);
             if (this.sAllPageGs != null)
             {
                 this.sAllPageGs.Dispose();
@@ -1709,7 +1708,7 @@ namespace Usb_Server
 
         private void zdwh_pl_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(3);
+            this.SetBackImg(3);
             if (this.sAllPageGm != null)
             {
                 this.sAllPageGm.Dispose();
@@ -1729,7 +1728,7 @@ namespace Usb_Server
 
         private void zdwh_lb_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(3);
+            this.SetBackImg(3);
             if (this.sAllPageGm != null)
             {
                 this.sAllPageGm.Dispose();
@@ -1749,7 +1748,7 @@ namespace Usb_Server
 
         private void rzjl_pl_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(4);
+            this.SetBackImg(4);
             if (this.sAllPageJm != null)
             {
                 this.sAllPageJm.Dispose();
@@ -1769,7 +1768,7 @@ namespace Usb_Server
 
         private void rzjl_lb_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(4);
+            this.SetBackImg(4);
             if (this.sAllPageJm != null)
             {
                 this.sAllPageJm.Dispose();
@@ -1789,7 +1788,7 @@ namespace Usb_Server
 
         private void sbdj_pl_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(0);
+            this.SetBackImg(0);
             if (this.sAllPage != null)
             {
                 this.sAllPage.Dispose();
@@ -1817,7 +1816,7 @@ namespace Usb_Server
 
         private void sbdj_lb_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(0);
+            this.SetBackImg(0);
             if (this.sAllPage != null)
             {
                 this.sAllPage.Dispose();
@@ -1845,7 +1844,7 @@ namespace Usb_Server
 
         private void sbxx_pl_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(1);
+            this.SetBackImg(1);
             if (this.sAllPageMsg != null)
             {
                 this.sAllPageMsg.Dispose();
@@ -1865,7 +1864,7 @@ namespace Usb_Server
 
         private void sbxx_lb_Click(object sender, EventArgs e)
         {
-            this.SetBlackImg(1);
+            this.SetBackImg(1);
             if (this.sAllPageMsg != null)
             {
                 this.sAllPageMsg.Dispose();
@@ -1927,9 +1926,9 @@ namespace Usb_Server
         private void timer4_Tick(object sender, EventArgs e)
         {
             // Fade-in: 0.125 per 50 ms tick reaches full opacity in 8 ticks, about 400 ms.
-            double num = this.Opacity + 0.125;
-            this.Opacity = num;
-            if (num >= 1.0)
+            double opacity = this.Opacity + 0.125;
+            this.Opacity = opacity;
+            if (opacity >= 1.0)
             {
                 this.timer4.Dispose();
                 this.timer4.Stop();
