@@ -239,7 +239,7 @@ namespace EquipmentAdd
             // encoding.
             GetPf.GetUsbName();
             TempUsbMsg.Clear();
-            foreach (string j in GetPf.Pf.ToArray())
+            foreach (string j in GetPf.Pf)
             {
                 GUsbMess(System.Text.Encoding.Default.GetBytes(j)[0]);
             }
@@ -274,7 +274,6 @@ namespace EquipmentAdd
                 UsbDx = GetURealSizeD(Convert.ToByte(TempUsbMsg[k][3])) / 1024 / 1024;
                 DisUsbMess(Convert.ToByte(TempUsbMsg[k][3]));
                 SetLabelAccessD(Convert.ToByte(TempUsbMsg[k][3]), EquipmentAdd.EqAddMian.Qx);//设置权限
-                double bd = (double)2000 / UsbDx;
 
                 string tempDx = "";
                 msq.Sql_str(out tempDx, "select dRealParSize from device_tbl where dID='" + SqlEsc(UsbMsg_Own[3]) + "'");
@@ -417,8 +416,7 @@ namespace EquipmentAdd
                     // the chosen permission Qx is applied again near the end. If the grant fails,
                     // both button flags are set so timer1 re-enables the buttons, and code 26 is
                     // reported.
-                    bool bl = SetLabelAccessD(Up, 2);
-                    if (!bl)
+                    if (!SetLabelAccessD(Up, 2))
                     {
                         if (global::Usb_Server.Properties.Settings.Default.DebugMsg)
                         {
@@ -657,13 +655,13 @@ namespace EquipmentAdd
                 string dBID = "";
                 string dBID1 = "";
                 string dSizeFormat = "";//磁盘容量格式
-                long A123 = 0;
+                long dSize = 0;
                 try
                 {
                     // Holds the total volume size in MB as a whole number. It stays empty if the
                     // size cannot be read, and is still written.
-                    A123 = UsbSafePd.GetUsbDx(Pf_Safe_Create.Substring(0, 3)) / 1024 / 1024;
-                    dSizeFormat = A123.ToString("0.");    //将容量格式化成整数
+                    dSize = UsbSafePd.GetUsbDx(Pf_Safe_Create.Substring(0, 3)) / 1024 / 1024;
+                    dSizeFormat = dSize.ToString("0.");    //将容量格式化成整数
                 }
                 catch { }
                 Mysql msq = new Mysql();
@@ -691,7 +689,7 @@ namespace EquipmentAdd
                         }
                         else
                         {
-                            if (!msq.Sql_execute("update device_tbl set dVid='" + SqlEsc(EqAddMian.Csh) + "',dPid='" + SqlEsc(EqAddMian.Cph) + "',dSerial='" + SqlEsc(EqAddMian.Xlh) + "',dRealParSize='" + (EquipmentAdd.EqAddMian.Cl == 2 ? (EqAddMian.UsbDx).ToString() : SqlEsc(EqAddMian.Ptdx)) + "',dSizeFormat='" + dSizeFormat + "'" +
+                            if (!msq.Sql_execute("update device_tbl set dVid='" + SqlEsc(EqAddMian.Csh) + "',dPid='" + SqlEsc(EqAddMian.Cph) + "',dSerial='" + SqlEsc(EqAddMian.Xlh) + "',dRealParSize='" + (EquipmentAdd.EqAddMian.Cl == 2 ? EqAddMian.UsbDx.ToString() : SqlEsc(EqAddMian.Ptdx)) + "',dSizeFormat='" + dSizeFormat + "'" +
                                 ",dPerm='" + EquipmentAdd.EqAddMian.Qx + "',dPolicy='" + EquipmentAdd.EqAddMian.Cl + "'" +
                                 (DateT == "" ? ",dTime=null" : ",dTime='" + DateT + "'") +
                                 " where dID='" + SqlEsc(dBID) + "'"))
@@ -718,7 +716,7 @@ namespace EquipmentAdd
                         else
                         {
                             if (!msq.Sql_execute("insert into device_tbl (dVid,dPid,dSerial,dRealParSize,dSizeFormat,dPerm,dPolicy" + (DateT == "" ? "" : ",dTime") + ") values('" + SqlEsc(EqAddMian.Csh) + "','" + SqlEsc(EqAddMian.Cph) + "','" + SqlEsc(EqAddMian.Xlh) +
-                                "','" + (EquipmentAdd.EqAddMian.Cl == 2 ? (EqAddMian.UsbDx).ToString() : SqlEsc(EqAddMian.Ptdx)) + "','" + dSizeFormat + "'" +
+                                "','" + (EquipmentAdd.EqAddMian.Cl == 2 ? EqAddMian.UsbDx.ToString() : SqlEsc(EqAddMian.Ptdx)) + "','" + dSizeFormat + "'" +
                                 ",'" + EquipmentAdd.EqAddMian.Qx + "','" + EquipmentAdd.EqAddMian.Cl + "'" + (DateT == "" ? ")" : ",'" + DateT + "')")))
                             {
                                 Mess(26);
@@ -944,8 +942,8 @@ namespace EquipmentAdd
             }
             // Shares of the bar width: Panel1 96 and Panel2 224 give 30% and 70%, so on a 1000MB
             // drive PtqUsbDx becomes 300.
-            double pt = ((double)splitContainer1.Panel1.Width / (double)(splitContainer1.Panel1.Width + splitContainer1.Panel2.Width)) * 100;
-            double aq = ((double)splitContainer1.Panel2.Width / (double)(splitContainer1.Panel1.Width + splitContainer1.Panel2.Width)) * 100;
+            double pt = ((double)splitContainer1.Panel1.Width / (splitContainer1.Panel1.Width + splitContainer1.Panel2.Width)) * 100;
+            double aq = ((double)splitContainer1.Panel2.Width / (splitContainer1.Panel1.Width + splitContainer1.Panel2.Width)) * 100;
             PtqUsbDx = Convert.ToInt32(UsbDx * pt / 100);
             // sr and cg are one-shot flags set by SrDx and the size-check handlers so the labels
             // they wrote are not overwritten by this move. Each is cleared after skipping once,
@@ -1062,8 +1060,7 @@ namespace EquipmentAdd
                 GetUsbMsg();            //获取创建安全盘的USB设备最新USB属性
                 if (UsbSize > 0 && Cl == 2)
                 {
-                    Int64 a = UsbSize / 1024 / 1024;
-                    Ptdx = a.ToString();
+                    Ptdx = (UsbSize / 1024 / 1024).ToString();
                 }
             }
             else
@@ -1076,8 +1073,7 @@ namespace EquipmentAdd
                     {
                         // Read/write is granted so the size and partition can be read; CreateUsb
                         // applies Qx at the end.
-                        bool bl = SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2);
-                        if (!bl)
+                        if (!SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2))
                         {
                             MessageBox.Show("无权限!", "提示!");
                             bt_cz.Enabled = true;
@@ -1088,7 +1084,7 @@ namespace EquipmentAdd
                         {
                             OutputDebugString(cmb_pf.Text + "下发权限2");
                         }
-                        Int64 Dx__U1 = UsbSafePd.GetUsbDx(cmb_pf.Text.Substring(0, 3));//普通盘大小
+                        Int64 Dx_U1 = UsbSafePd.GetUsbDx(cmb_pf.Text.Substring(0, 3));//普通盘大小
                         Wc = false;
                         if (!GetPtdx())
                         {
@@ -1159,8 +1155,7 @@ namespace EquipmentAdd
             {
                 if (UsbSize > 0 && Cl == 2)
                 {
-                    Int64 a = UsbSize / 1024 / 1024;
-                    Ptdx = a.ToString();
+                    Ptdx = (UsbSize / 1024 / 1024).ToString();
                 }
 
                 int pl = Cl;
@@ -1271,15 +1266,15 @@ namespace EquipmentAdd
             rb_wb_yjl.Checked = true;
             // Same default split as when a drive is selected: about 600MB of normal area from
             // 2000MB up, 10% below.
-            double bd123 = (double)2000 / UsbDx;
+            double bd = (double)2000 / UsbDx;
             if (UsbDx < 2000)
             {
                 splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * 0.1);
             }
             else
             {
-                splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.4);
-                splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.3);
+                splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 0.4);
+                splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 0.3);
             }
         }
 
@@ -1370,7 +1365,7 @@ namespace EquipmentAdd
                     {
                         string ss = clb_nb_bm.CheckedItems[i].ToString();
                         // Matching is by name, so two groups with the same name both enter FzMsg2.
-                        if (ss == FzMsg[j][1].ToString())
+                        if (ss == FzMsg[j][1])
                         {
                             FzMsg2.Add(FzMsg[j]);
                         }
@@ -1557,15 +1552,15 @@ namespace EquipmentAdd
                 {
                     panel5.Visible = true;
                 }
-                double bd123 = (double)2000 / UsbDx;
+                double bd = (double)2000 / UsbDx;
                 if (UsbDx < 2000)
                 {
                     splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * 0.1);
                 }
                 else
                 {
-                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.4);
-                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.3);
+                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 0.4);
+                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 0.3);
                 }
                 if (yc)
                 {
@@ -1691,12 +1686,12 @@ namespace EquipmentAdd
                             }
                             SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], 2);//设置权限
                             //获取盘符所在磁盘大小
-                            Int64 Dx__U1 = UsbSafePd.GetUsbDx(cmb_pf.Text.Substring(0, 3));
+                            Int64 Dx_U1 = UsbSafePd.GetUsbDx(cmb_pf.Text.Substring(0, 3));
                             //获取盘符所在磁盘容量
                             Int64 Dx_P1 = GetURealSizeD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0]) / 1024 / 1024;
                             SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], EquipmentAdd.EqAddMian.Qx);//设置权限
                             //如果所扫描出来的磁盘大小小于相应盘符所在磁盘内存200MB以上
-                            if (Dx__U1 / 1024 / 1024 < (Dx_P1 - 200))
+                            if (Dx_U1 / 1024 / 1024 < (Dx_P1 - 200))
                             {
                                 textBox1.Text = dUB[5];
                                 SrDx();
@@ -1706,7 +1701,7 @@ namespace EquipmentAdd
                             {
                                 GetPf.GetUsbName();
                                 TempUsbMsg.Clear();
-                                foreach (string j in GetPf.Pf.ToArray())
+                                foreach (string j in GetPf.Pf)
                                 {
                                     GUsbMess(System.Text.Encoding.Default.GetBytes(j)[0]);
                                 }
@@ -1734,7 +1729,7 @@ namespace EquipmentAdd
                                         UsbDx = GetURealSizeD(Convert.ToByte(TempUsbMsg[k][3])) / 1024 / 1024;
                                         DisUsbMess(Convert.ToByte(TempUsbMsg[k][3]));
                                         SetLabelAccessD(System.Text.Encoding.Default.GetBytes(cmb_pf.Text)[0], EquipmentAdd.EqAddMian.Qx);//设置权限
-                                        double bd = (double)2000 / UsbDx;
+                                        bd = (double)2000 / UsbDx;
                                         if (UsbDx < 2000)
                                         {
                                             splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * 0.1);
@@ -1786,18 +1781,18 @@ namespace EquipmentAdd
                 // message is shown. Policies 2 and 3 have no split to check and skip this.
                 if (Dx1 < 20)
                 {
-                    double bd123 = 20 / (double)Dx2;
-                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 1.1);
-                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 1.2);
+                    double bd = 20 / (double)Dx2;
+                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 1.1);
+                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 1.2);
                     if (Cl == 2 || Cl == 3)
                     {
                         lb_wb_ptqbfb_Click(null, null);
                         return;
                     }
                     MessageBox.Show("普通区不能小于20MB!", "提示!");
-                    string fstr12 = lb_wb_ptqbfb.Text;
-                    fstr12 = fstr12.Substring(3, fstr12.LastIndexOf("%") - 3);
-                    lb_wb_aqqbfb.Text = "安全区" + (100 - Convert.ToDouble(fstr12)).ToString("0.00") + "% (" + (UsbDx * (100 - Convert.ToDouble(fstr12)) / 100).ToString("0.") + "MB)";
+                    string ptqbfb = lb_wb_ptqbfb.Text;
+                    ptqbfb = ptqbfb.Substring(3, ptqbfb.LastIndexOf("%") - 3);
+                    lb_wb_aqqbfb.Text = "安全区" + (100 - Convert.ToDouble(ptqbfb)).ToString("0.00") + "% (" + (UsbDx * (100 - Convert.ToDouble(ptqbfb)) / 100).ToString("0.") + "MB)";
                     cg = true;
                     return;
                 }
@@ -1865,7 +1860,7 @@ namespace EquipmentAdd
                 }
                 string str_dx = lb_wb_ptqbfb.Text;
                 str_dx = str_dx.Substring(str_dx.LastIndexOf("(") + 1, str_dx.LastIndexOf("M") - str_dx.LastIndexOf("(") - 1);
-                textBox1.Text = str_dx.ToString();
+                textBox1.Text = str_dx;
                 textBox1.Visible = true;
             }
             catch { }
@@ -1952,7 +1947,7 @@ namespace EquipmentAdd
                 sr = true;
                 // E.g. 300 of 1000MB gives 30.00% normal, a secure area of 70.00% (700MB), and the
                 // splitter at 30% of the bar.
-                double bd = (double)ptdxc / (double)UsbDx;
+                double bd = (double)ptdxc / UsbDx;
                 ptdx = ptdx.Substring(0, ptdx.LastIndexOf("区") + 1) + (bd * 100).ToString("0.00") + "% (" + textBox1.Text + "MB)";
                 string aqdx = "安全区" + ((1 - bd) * 100).ToString("0.00") + "% (" + (UsbDx - ptdxc).ToString("0.") + "MB)";
                 cg = true;
@@ -2228,7 +2223,7 @@ namespace EquipmentAdd
         private void EqAddMian_FormClosing(object sender, FormClosingEventArgs e)
         {
             TempUsbMsg.Clear();
-            foreach (string j in GetPf.Pf.ToArray())
+            foreach (string j in GetPf.Pf)
             {
                 GUsbMess(System.Text.Encoding.Default.GetBytes(j)[0]);
             }
@@ -2237,7 +2232,7 @@ namespace EquipmentAdd
             string si = "";
             
             bool bll = false;
-            for (int i = 0; i < TempUsbMsg.ToArray().Length; i++)
+            for (int i = 0; i < TempUsbMsg.Count; i++)
             {
                 bll = false;
             msq.Sql_str(out ss, "select count(dID) from device_tbl where dVid='" + SqlEsc(TempUsbMsg[i][0]) + "' and dPid='" + SqlEsc(TempUsbMsg[i][1]) + "' and dSerial='" + SqlEsc(TempUsbMsg[i][2]) + "'");
@@ -2393,18 +2388,18 @@ namespace EquipmentAdd
                 // SrDx falls back to 100. Policies 2 and 3 skip this.
                 if (Dx1 < 200)
                 {
-                    double bd123 = (Dx2 < 1800 ? 100 : 2000) / (double)Dx2;
-                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.8);
-                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd123 * 0.7);
+                    double bd = (Dx2 < 1800 ? 100 : 2000) / (double)Dx2;
+                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 0.8);
+                    splitContainer1.SplitterDistance = Convert.ToInt32((splitContainer1.Panel1.Width + splitContainer1.Panel2.Width) * bd * 0.7);
                     if (Cl == 2 || Cl == 3)
                     {
                         lb_wb_ptqbfb_Click(null, null);
                         return;
                     }
                     MessageBox.Show("安全区不能小于200MB!", "提示!");
-                    string fstr12 = lb_wb_ptqbfb.Text;
-                    fstr12 = fstr12.Substring(3, fstr12.LastIndexOf("%") - 3);
-                    lb_wb_aqqbfb.Text = "安全区" + (100 - Convert.ToDouble(fstr12)).ToString("0.00") + "% (" + (UsbDx * (100 - Convert.ToDouble(fstr12)) / 100).ToString("0.") + "MB)";
+                    string ptqbfb = lb_wb_ptqbfb.Text;
+                    ptqbfb = ptqbfb.Substring(3, ptqbfb.LastIndexOf("%") - 3);
+                    lb_wb_aqqbfb.Text = "安全区" + (100 - Convert.ToDouble(ptqbfb)).ToString("0.00") + "% (" + (UsbDx * (100 - Convert.ToDouble(ptqbfb)) / 100).ToString("0.") + "MB)";
                     cg = true;
                     return;
                 }
