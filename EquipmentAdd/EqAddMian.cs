@@ -1239,8 +1239,8 @@ namespace EquipmentAdd
             }
             // The worker receives label6.Visible, whatever the branches above set.
             LBDis = label6.Visible;
-            // While Loading.Chancged is true, timer7 holds back the result message.
-            EquipmentAdd.Loading.Chancged = true;
+            // While Loading.Changed is true, timer7 holds back the result message.
+            EquipmentAdd.Loading.Changed = true;
             Loading lodil = new Loading();
             lodil.ShowDialog();
             lodil.Dispose();
@@ -2285,12 +2285,12 @@ namespace EquipmentAdd
 
 
         /// <summary>
-        /// Waits while the loading dialog is up (Loading.Chancged). It stops itself before the
+        /// Waits while the loading dialog is up (Loading.Changed). It stops itself before the
         /// modal MessageBox, because the box's message loop would otherwise keep delivering ticks.
         /// </summary>
         private void timer7_Tick(object sender, EventArgs e)
         {
-            if (MsgShowStr == MsgShowStr2 || Loading.Chancged)
+            if (MsgShowStr == MsgShowStr2 || Loading.Changed)
             {
                 return;
             }

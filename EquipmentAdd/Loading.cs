@@ -12,7 +12,7 @@ namespace EquipmentAdd
     {
         public static bool CloseWinBl = false;
         /// <summary>等待窗口显示期间为 true</summary>
-        public static bool Chancged = false;
+        public static bool Changed = false;
 
         public Loading()
         {
@@ -26,7 +26,7 @@ namespace EquipmentAdd
             {
                 timer1.Stop();
                 CloseWinBl = false;
-                Chancged = false;
+                Changed = false;
                 Close();
             }
         }
